@@ -1,6 +1,5 @@
 using TMPro;
 using UnityEngine;
-using UnityEngine.InputSystem.DualShock;
 
 public class CookHealth : MonoBehaviour
 {

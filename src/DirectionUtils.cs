@@ -2,7 +2,7 @@ using UnityEngine;
 
 public static class DirectionUtils
 {
-    public static Vector2 GetVectorFromDir(EDirection dir)
+    public static Vector2 GetVectorFromDir(this EDirection dir)
     {
         switch (dir)
         {
@@ -25,7 +25,7 @@ public static class DirectionUtils
     /// x is tested before y, so diagonals resolve to Left or Right. Any vector within 0.05 on both
     /// axes returns Down.
     /// </summary>
-    public static EDirection GetDirectionFromMovementVector(Vector2 dir)
+    public static EDirection GetDirectionFromMovementVector(this Vector2 dir)
     {
         float threshold = 0.05f;
         if (dir.x > threshold)
