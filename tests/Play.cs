@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -27,4 +28,21 @@ public static class Play
     }
 
     public static T Get<T>(string name) => Host.Find(name).GetComponent<T>();
+}
+
+public static class Level
+{
+    public static GameObject Player => Host.Find("Player");
+    public static int Health => Player.GetComponent<Health>().CurrentHealth;
+
+    /// <summary>The first live enemy, put where the test wants it.</summary>
+    public static GameObject Enemy(float x, float y)
+    {
+        GameObject enemy = System.Linq.Enumerable.First(Engine.Objects, g => g.tag == "Enemy");
+        enemy.transform.position = new Vector3(x, y);
+        return enemy;
+    }
+
+    public static string Counter(GameObject enemy) =>
+        Play.Get<TMPro.TextMeshProUGUI>(enemy.name.Replace("(Clone)", "")).text;
 }
