@@ -46,3 +46,31 @@ public static class Level
     public static string Counter(GameObject enemy) =>
         Play.Get<TMPro.TextMeshProUGUI>(enemy.name.Replace("(Clone)", "")).text;
 }
+
+public static class Kitchen
+{
+    /// <summary>Enters a cooking scene as if the fight level had saved these counts.</summary>
+    public static CookingGamemodeManager Enter(string scene, params int[] saved)
+    {
+        Play.Start("Level1");
+        saved.CopyTo(Scenes.InventoryData.inventory, 0);
+        UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
+        Play.Steps("1");
+        return Play.Get<CookingGamemodeManager>("CookingGamemodeManager");
+    }
+
+    /// <summary>The falling tiles; the ghosts are the faint ones.</summary>
+    public static GameObject[] Tiles => Engine.Objects.Where(g => g.name == "Tile(Clone)" && g.activeInHierarchy && g.GetComponent<SpriteRenderer>().color.a == 1).ToArray();
+
+    public static string Bubble => Play.Get<UnityEngine.UI.Image>("Bubble").sprite.name;
+
+    /// <summary>Plays frames, pressing each tile's lane key as it reaches its ghost, as a player reading the screen.</summary>
+    public static void PlayLanes(int frames)
+    {
+        for (int i = 0; i < frames; i++)
+        {
+            GameObject tile = Tiles.FirstOrDefault(t => t.transform.position.y + 4 < 0.35f);
+            Play.Steps(tile ? $"1 {(int)(tile.transform.position.x + 8) / 2 + 1}" : "1");
+        }
+    }
+}

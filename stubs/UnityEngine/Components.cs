@@ -14,7 +14,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public Vector2 offset { get; set; }
-        public bool isTrigger { get; set; } = true;
     }
 
     public class CircleCollider2D : Collider2D
@@ -52,8 +51,7 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, name = texture.name };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { name = texture.name };
     }
 
     public class SpriteRenderer : Behaviour
@@ -68,7 +66,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value) => _parameters[name] = value;
         public void SetBool(string name, bool value) => _parameters[name] = value;
         public float GetFloat(string name) => _parameters.TryGetValue(name, out object v) ? (float)v : 0;
-        public bool GetBool(string name) => _parameters.TryGetValue(name, out object v) && (bool)v;
     }
 
     public class AnimationClip : Object
@@ -78,14 +75,12 @@ namespace UnityEngine
 
     public class Animation : Behaviour
     {
-        public bool isPlaying { get; private set; }
-        public bool Play() => isPlaying = true;
+        public bool Play() => true;
     }
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
+        public void Play() { }
     }
 
     public class AudioClip : Object { }

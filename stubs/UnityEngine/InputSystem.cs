@@ -28,10 +28,9 @@ namespace UnityEngine.InputSystem
     public class InputAction
     {
         private readonly List<(string key, Vector2 value)> _bindings = new List<(string, Vector2)>();
-        public string name { get; }
-        public bool enabled { get; private set; }
+        private bool _enabled;
 
-        public InputAction(string name = null) { this.name = name; }
+        public InputAction(string name) { }
 
         /// <summary>Binds a key; the action reads this value while the key is held.</summary>
         public InputAction With(string key, Vector2 value)
@@ -40,16 +39,16 @@ namespace UnityEngine.InputSystem
             return this;
         }
 
-        public void Enable() => enabled = true;
-        public void Disable() => enabled = false;
+        public void Enable() => _enabled = true;
+        public void Disable() => _enabled = false;
 
         /// <summary>True in the frame that a bound key went down.</summary>
-        public bool triggered => enabled && _bindings.Any(b => Keyboard.current.WentDown(b.key));
+        public bool triggered => _enabled && _bindings.Any(b => Keyboard.current.WentDown(b.key));
 
         /// <summary>A Vector2 is the sum of the held keys' values, at most length 1; a float is the value of the key just pressed, else of one held.</summary>
         public TValue ReadValue<TValue>() where TValue : struct
         {
-            var held = _bindings.Where(b => enabled && Keyboard.current.IsHeld(b.key)).ToList();
+            var held = _bindings.Where(b => _enabled && Keyboard.current.IsHeld(b.key)).ToList();
             if (typeof(TValue) == typeof(Vector2))
             {
                 Vector2 sum = held.Aggregate(Vector2.zero, (s, b) => s + b.value);

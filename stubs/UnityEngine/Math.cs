@@ -47,7 +47,6 @@ namespace UnityEngine
             float distance = step.magnitude;
             return distance <= maxDistanceDelta || distance == 0 ? target : current + step / distance * maxDistanceDelta;
         }
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
     }
 
     public struct Quaternion
@@ -64,7 +63,6 @@ namespace UnityEngine
         public static Color red => new Color(1, 0, 0);
         public static Color Lerp(Color a, Color b, float t) =>
             new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
     }
 
     public struct Rect

@@ -15,8 +15,6 @@ namespace UnityEngine.Events
     {
         protected readonly List<TAction> Listeners = new List<TAction>();
         public void AddListener(TAction call) => Listeners.Add(call);
-        public void RemoveListener(TAction call) => Listeners.Remove(call);
-        public void RemoveAllListeners() => Listeners.Clear();
     }
 
     [Serializable]
@@ -65,7 +63,11 @@ namespace UnityEngine.EventSystems
         public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
         {
             T[] handlers = target.GetComponents<T>().Where(h => !(h is Behaviour b) || b.enabled).ToArray();
-            foreach (T handler in handlers) functor(handler, eventData);
+            foreach (T handler in handlers)
+            {
+                try { functor(handler, eventData); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
             return handlers.Length > 0;
         }
     }
