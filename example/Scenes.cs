@@ -306,7 +306,7 @@ public static class Scenes
     }
 
     /// <summary>Sets serialized fields, private ones too, as Unity's scene loader does.</summary>
-    private static T Set<T>(T target, params (string Name, object Value)[] values)
+    public static T Set<T>(T target, params (string Name, object Value)[] values)
     {
         const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
         foreach ((string name, object value) in values)

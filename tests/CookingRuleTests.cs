@@ -26,7 +26,7 @@ public class CookingRuleTests
         CookingGamemodeManager manager = Kitchen.Enter("CookingScene", 5, 8);
         Play.Steps("click Recipe0", "80");
         GameObject tile = Kitchen.Tiles.Single();
-        var lane = (KeyPressId)((int)(tile.transform.position.x + 8) / 2);
+        KeyPressId lane = Kitchen.Lane(tile);
         tile.transform.position = new Vector3(tile.transform.position.x, -4 + 0.25f);
         manager.KeyPressed(lane);
         Assert.Equal(2, Level.Health);

@@ -79,7 +79,7 @@ public class CookingTests
         Level.Player.GetComponent<Health>().CurrentHealth = 1;
         Play.Steps("click Recipe0", "80");
         GameObject tile = Kitchen.Tiles.Single();
-        Play.Steps($"1 {(int)(tile.transform.position.x + 8) / 2 + 1}");
+        Play.Steps($"1 {(int)Kitchen.Lane(tile) + 1}");
         Assert.Equal(0, Level.Health);
         Vector3 stopped = tile.transform.position;
         Play.Steps("25");

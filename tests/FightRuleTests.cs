@@ -16,8 +16,7 @@ public class FightRuleTests
         int hits = 0, deaths = 0;
         health.OnHit += () => hits++;
         health.OnDie += () => deaths++;
-        typeof(Health).GetField("canBeInvincible", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(health, true);
-        typeof(Health).GetField("invincibilityRate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(health, 0.1f);
+        Scenes.Set(health, ("canBeInvincible", true), ("invincibilityRate", 0.1f));
         health.TakeDamage(1);
         health.TakeDamage(1);
         Assert.Equal((2, 1), (health.CurrentHealth, hits));

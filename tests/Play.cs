@@ -70,7 +70,10 @@ public static class Kitchen
         for (int i = 0; i < frames; i++)
         {
             GameObject tile = Tiles.FirstOrDefault(t => t.transform.position.y + 4 < 0.35f);
-            Play.Steps(tile ? $"1 {(int)(tile.transform.position.x + 8) / 2 + 1}" : "1");
+            Play.Steps(tile ? $"1 {(int)Lane(tile) + 1}" : "1");
         }
     }
+
+    /// <summary>The lane a tile falls in, from its x: lanes stand at -8, -6, -4, -2 and 0.</summary>
+    public static KeyPressId Lane(GameObject tile) => (KeyPressId)((int)(tile.transform.position.x + 8) / 2);
 }

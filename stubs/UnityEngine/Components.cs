@@ -31,8 +31,7 @@ namespace UnityEngine
         public float aspect => (float)Screen.width / Screen.height;
 
         /// <summary>The enabled camera tagged MainCamera.</summary>
-        public static Camera main => Engine.Objects.Where(g => g.tag == "MainCamera" && g.activeInHierarchy)
-            .Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
+        public static Camera main => Engine.Active<Camera>().FirstOrDefault(c => c.tag == "MainCamera" && c.enabled);
 
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {

@@ -28,8 +28,7 @@ namespace UnityEngine
             (T)(Object)Engine.Instantiate((GameObject)(Object)original, parent, null);
         public static void Destroy(Object obj) => Engine.Destroy(obj);
         public static void DontDestroyOnLoad(Object target) => ((GameObject)target).persistent = true;
-        public static T FindObjectOfType<T>() where T : Object =>
-            Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => Engine.Active<T>().FirstOrDefault();
     }
 
     public sealed class GameObject : Object

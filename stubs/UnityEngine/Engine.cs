@@ -99,9 +99,11 @@ namespace UnityEngine
             if (_pendingScene != null) LoadPending();
         }
 
-        private static IEnumerable<MonoBehaviour> Live() =>
-            All.ToList().Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components.ToList()).OfType<MonoBehaviour>()
-                .Where(m => m.enabled && m.awoken && !m.destroyed);
+        /// <summary>The components of this type on the scene's active objects, from a snapshot of the scene.</summary>
+        internal static IEnumerable<T> Active<T>() =>
+            All.ToList().Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components.ToList()).OfType<T>();
+
+        private static IEnumerable<MonoBehaviour> Live() => Active<MonoBehaviour>().Where(m => m.enabled && m.awoken && !m.destroyed);
 
         private static void Broadcast(string message)
         {
@@ -146,8 +148,7 @@ namespace UnityEngine
                     foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         if (f.GetValue(c) is Object o && map.TryGetValue(o, out Object copy)) f.SetValue(c, copy);
             foreach (Transform t in Tree(clone.transform)) Register(t.gameObject);
-            if (clone.activeInHierarchy)
-                foreach (Transform t in Tree(clone.transform).Where(t => t.gameObject.activeInHierarchy))
+            foreach (Transform t in Tree(clone.transform).Where(t => t.gameObject.activeInHierarchy))
                     foreach (Component c in t.gameObject.components.ToList()) Activate(c);
             return clone;
         }
@@ -216,10 +217,8 @@ namespace UnityEngine
         /// <summary>Moves rigidbodies by their velocity, then sends OnTriggerStay2D to both sides of each overlap.</summary>
         private static void Physics()
         {
-            foreach (Rigidbody2D rb in All.ToList().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody2D>()))
-                rb.transform.position += (Vector3)(rb.velocity * Time.fixedDeltaTime);
-            CircleCollider2D[] colliders = All.ToList().Where(g => g.activeInHierarchy)
-                .SelectMany(g => g.GetComponents<CircleCollider2D>()).Where(c => c.enabled).ToArray();
+            foreach (Rigidbody2D rb in Active<Rigidbody2D>()) rb.transform.position += (Vector3)(rb.velocity * Time.fixedDeltaTime);
+            CircleCollider2D[] colliders = Active<CircleCollider2D>().Where(c => c.enabled).ToArray();
             for (int i = 0; i < colliders.Length; i++)
                 for (int j = i + 1; j < colliders.Length; j++)
                 {
