@@ -79,13 +79,21 @@ public static class Host
         Engine.Frame(() => ExecuteEvents.Execute(target, new PointerEventData { position = Input.mousePosition }, handler));
     }
 
-    /// <summary>The scene and time scale, then each active object that draws: name, position and text.</summary>
+    /// <summary>
+    /// The scene and time scale, then each active object that draws: name, position, sprite, alpha below 1,
+    /// "greyed" for a Button that is not interactable, and text.
+    /// </summary>
     public static string Show()
     {
         var screen = new StringBuilder($"scene {SceneManager.GetActiveScene().name}, time scale {Time.timeScale.ToString(CultureInfo.InvariantCulture)}\n");
         foreach (GameObject go in Engine.Objects.Where(g => g.activeInHierarchy && Draws(g)))
         {
             screen.Append($"{go.name} {(Vector2)go.transform.position}");
+            Color? color = go.GetComponent<SpriteRenderer>()?.color ?? go.GetComponent<Graphic>()?.color;
+            Sprite sprite = go.GetComponent<SpriteRenderer>()?.sprite ?? go.GetComponent<Image>()?.sprite;
+            if (sprite) screen.Append($" {sprite.name}");
+            if (color?.a < 1) screen.Append($" alpha {color.Value.a.ToString("0.##", CultureInfo.InvariantCulture)}");
+            if (go.GetComponent<Button>() is Button button && !button.interactable) screen.Append(" greyed");
             if (go.GetComponent<TextMeshProUGUI>() is TextMeshProUGUI text) screen.Append($" \"{text.text}\"");
             screen.Append('\n');
         }

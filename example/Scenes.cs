@@ -94,6 +94,8 @@ public static class Scenes
         // An entry of n spawns n + 1, so these spawn exactly the goal.
         if (stage == 1) Set(spawner, ("_spawnType", 1), ("_countsOfObjectsToSpawn", types.Select(i => goal[i] - 1).ToList()));
 
+        // A new game: RestartData clears the counts before the HUD's Start shows them.
+        if (stage == 0) Set(Go("RestartData").AddComponent<RestartData>(), ("_inventoryData", InventoryData), ("_inventory", Inventory));
         GameObject hud = Canvas("HUD");
         GameObject counters = Go("Inventory", hud.transform, typeof(RectTransform));
         var inventoryUI = Set(counters.AddComponent<InventoryUI>(), ("playerInventory", Inventory));
@@ -110,7 +112,6 @@ public static class Scenes
         GameFlow flow = Flow();
         Listen(flow.gameObject, _goalReached, flow.OnPlayerWin);
         Listen(flow.gameObject, _playerDeath, flow.OnPlayerDeath);
-        if (stage == 0) Set(flow.gameObject.AddComponent<RestartData>(), ("_inventoryData", InventoryData), ("_inventory", Inventory));
 
         TextMeshProUGUI timer = Text("Timer", hud.transform, "");
         Set(timer.gameObject.AddComponent<CountedownTimer>(), ("startTime", 120f), ("timeText", timer));

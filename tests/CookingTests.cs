@@ -21,6 +21,21 @@ public class CookingTests
     }
 
     [Fact]
+    public void ShowListsSpritesFaintGhostsAndGreyedRecipes()
+    {
+        Kitchen.Enter("CookingScene", 5, 8);
+        Play.Steps("enter Recipe1", "show");
+        string screen = Play.Out.ToString();
+        Assert.Contains("Recipe0 (0.00, 0.00)\nRecipe1 (0.00, 0.00) greyed\n", screen);
+        Assert.Contains("Bubble (0.00, 0.00) Recipe0\nCustomer (0.00, 0.00) Customer", screen);
+        Assert.Contains("Icon (-20.00, 0.00) ONYO\n", screen);
+        Play.Steps("exit Recipe1", "click Recipe0", "80", "show");
+        screen = Play.Out.ToString();
+        Assert.Contains("Tile(Clone) (-8.00, -4.00) Lane0 alpha 0.2\n", screen);
+        Assert.Matches(@"Tile\(Clone\) \(-?\d\.00, -?[\d.]+\) Lane\d\n", screen);
+    }
+
+    [Fact]
     public void HoveringARecipeShowsItsIngredientsAtThePointer()
     {
         Kitchen.Enter("CookingScene");

@@ -168,6 +168,7 @@ public class FightTests
         Play.Steps("1");
         Assert.Equal(new int[8], Scenes.Inventory.inventory);
         Assert.Equal(new int[8], Scenes.InventoryData.inventory);
+        Assert.All(Enumerable.Range(0, 8), i => Assert.Equal("0", Play.Get<TMPro.TextMeshProUGUI>(((EVegetebyo)i).ToString()).text));
     }
 
     [Fact]
