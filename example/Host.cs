@@ -89,8 +89,9 @@ public static class Host
         foreach (GameObject go in Engine.Objects.Where(g => g.activeInHierarchy && Draws(g)))
         {
             screen.Append($"{go.name} {(Vector2)go.transform.position}");
-            Color? color = go.GetComponent<SpriteRenderer>()?.color ?? go.GetComponent<Graphic>()?.color;
-            Sprite sprite = go.GetComponent<SpriteRenderer>()?.sprite ?? go.GetComponent<Image>()?.sprite;
+            SpriteRenderer renderer = go.GetComponent<SpriteRenderer>();
+            Color? color = renderer?.color ?? go.GetComponent<Graphic>()?.color;
+            Sprite sprite = renderer?.sprite ?? go.GetComponent<Image>()?.sprite;
             if (sprite) screen.Append($" {sprite.name}");
             if (color?.a < 1) screen.Append($" alpha {color.Value.a.ToString("0.##", CultureInfo.InvariantCulture)}");
             if (go.GetComponent<Button>() is Button button && !button.interactable) screen.Append(" greyed");
