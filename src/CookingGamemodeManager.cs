@@ -18,7 +18,7 @@ public class CookingGamemodeManager : MonoBehaviour
     [SerializeField] private GameObject ButtonPrefab;
     [SerializeField] private GameObject NextRecipeIllustrator; 
     [SerializeField] private float tileSpeed = 1f;
-    [SerializeField]
+    [field: SerializeField]
     public List<BaseRecipe> recipes { get; set; } = new List<BaseRecipe>();
 
     /// <summary>
@@ -248,6 +248,12 @@ public class CookingGamemodeManager : MonoBehaviour
     {
         yield return new WaitForSeconds(seconds);
         isCooking = false;
+        // The failed recipe's tiles leave the lanes, so none of them count toward the next recipe.
+        foreach (List<GameObject> row in rows)
+        {
+            row.ForEach(Destroy);
+            row.Clear();
+        }
         OnCookingFailed.Invoke();
     }
 

@@ -33,9 +33,7 @@ public class Health : MonoBehaviour
         if (_isInvincible == false)
         {
             CurrentHealth -= damage;
-            // OnHit is called without a null check, so a subscriber must exist before damage
-            // lands.
-            OnHit.Invoke();
+            OnHit?.Invoke();
             // Death is checked before invincibility starts, so a killing blow still raises OnDie.
             HandleDeath();
 

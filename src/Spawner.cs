@@ -54,9 +54,8 @@ public class Spawner : MonoBehaviour
             _spawnStrategy.GetSpawnPoint(), Quaternion.identity);
         obj.transform.parent = _objectsParent.transform;
         yield return new WaitForSeconds(1/_spawnRate);
-        // The count is checked before the next spawn, so with _maxEnemies 4 a fifth spawn can
-        // start while four exist.
-        yield return new WaitUntil(() => _objectsParent.transform.childCount <= _maxEnemies && _doSpawn);
+        // The count is checked before the next spawn, so no more than _maxEnemies are alive at once.
+        yield return new WaitUntil(() => _objectsParent.transform.childCount < _maxEnemies && _doSpawn);
         StartCoroutine(SpawnRandomSpawn());
     }
 
@@ -80,7 +79,7 @@ public class Spawner : MonoBehaviour
             _spawnStrategy.GetSpawnPoint(), Quaternion.identity);
         obj.transform.parent = _objectsParent.transform;
         yield return new WaitForSeconds(1/_spawnRate);
-        yield return new WaitUntil(() => _objectsParent.transform.childCount <= _maxEnemies && _doSpawn);
+        yield return new WaitUntil(() => _objectsParent.transform.childCount < _maxEnemies && _doSpawn);
 
         // The loop ends once every prefab's count is used up.
         if (_countsOfObjectsToSpawn.Count != 0) {
@@ -91,7 +90,7 @@ public class Spawner : MonoBehaviour
     
     private void Start()
     {
-        _objectsParent = Instantiate(new GameObject());
+        _objectsParent = new GameObject();
         _objectsParent.name = "SpawnedObjects";
         // The mode is read once here, so changing _spawnType later has no effect.
         switch (_spawnType)

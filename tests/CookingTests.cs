@@ -102,6 +102,7 @@ public class CookingTests
         Assert.Equal("Recipe1", Kitchen.Bubble);
         Assert.NotNull(Host.Find("Recipe1"));
         Assert.Equal(stopped, tile.transform.position);
+        Assert.Empty(Kitchen.Tiles);
     }
 
     [Fact]

@@ -26,6 +26,10 @@ public class FightRuleTests
         Play.Steps("5");
         health.TakeDamage(1);
         Assert.Equal((0, 2), (health.CurrentHealth, deaths));
+        var bare = new GameObject("Bare").AddComponent<Health>();
+        bare.OnDie += () => deaths++;
+        bare.TakeDamage(3);
+        Assert.Equal(3, deaths);
     }
 
     [Fact]

@@ -61,9 +61,9 @@ public class FightTests
         for (int i = 0; i < 30; i++)
         {
             Play.Steps("50");
-            Assert.True(parent.childCount <= 5);
+            Assert.True(parent.childCount <= 4);
         }
-        Assert.Equal(5, parent.childCount);
+        Assert.Equal(4, parent.childCount);
     }
 
     [Fact]
