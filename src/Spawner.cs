@@ -49,8 +49,8 @@ public class Spawner : MonoBehaviour
     /// </summary>
     private IEnumerator SpawnRandomSpawn()
     {
-        int index1 = Random.Range(0, _objectsToSpawn.Count);
-        GameObject obj = Instantiate(_objectsToSpawn[index1],
+        int index = Random.Range(0, _objectsToSpawn.Count);
+        GameObject obj = Instantiate(_objectsToSpawn[index],
             _spawnStrategy.GetSpawnPoint(), Quaternion.identity);
         obj.transform.parent = _objectsParent.transform;
         yield return new WaitForSeconds(1/_spawnRate);
@@ -65,14 +65,14 @@ public class Spawner : MonoBehaviour
     /// that drops its count below zero.
     /// </summary>
     private IEnumerator SpawnRandomSpawnInstancedLimit() {
-        int index1 = Random.Range(0, _objectsToSpawn.Count);
-        GameObject obj = _objectsToSpawn[index1];
-        _countsOfObjectsToSpawn[index1] --;
+        int index = Random.Range(0, _objectsToSpawn.Count);
+        GameObject obj = _objectsToSpawn[index];
+        _countsOfObjectsToSpawn[index] --;
 
-        if (_countsOfObjectsToSpawn[index1] < 0) {
+        if (_countsOfObjectsToSpawn[index] < 0) {
             // Remove from both lists at the same index so they stay parallel.
-            _countsOfObjectsToSpawn.RemoveAt(index1);
-            _objectsToSpawn.RemoveAt(index1);
+            _countsOfObjectsToSpawn.RemoveAt(index);
+            _objectsToSpawn.RemoveAt(index);
         }
         
         obj = Instantiate(obj,

@@ -60,15 +60,15 @@ public class TooltipManager : MonoBehaviour
             if (ingrQty[i] > 0)
             {
                 amountOfIngredients++;
-                GameObject obj1 = Instantiate(_ingredienceContainer, this.gameObject.transform);
+                GameObject container = Instantiate(_ingredienceContainer, this.gameObject.transform);
 
                 if (amountOfIngredients == _ingredientsNewLine) {
                     offsetX = -20f;
                 }
 
-                obj1.transform.localPosition = new Vector3(offsetX,amountOfIngredients< _ingredientsNewLine ? 0 : -50 , 0);
-                _tooltipContainer.Add(obj1.GetComponent<TooltipContainer>());
-                obj1.GetComponent<TooltipContainer>().SetupContainer(_vegetableSprites[i], ingrQty[i]);
+                container.transform.localPosition = new Vector3(offsetX,amountOfIngredients< _ingredientsNewLine ? 0 : -50 , 0);
+                _tooltipContainer.Add(container.GetComponent<TooltipContainer>());
+                container.GetComponent<TooltipContainer>().SetupContainer(_vegetableSprites[i], ingrQty[i]);
                 // Finds the first TextMeshProUGUI depth first. New containers are appended as last
                 // children, so the tooltip's own text must come before them in the hierarchy.
                 GetComponentInChildren<TMPro.TextMeshProUGUI>().text = _cookingGamemodeManager.recipes[recipeIndex].message;
