@@ -51,9 +51,9 @@ public class BasicAIController : MonoBehaviour, IAttackAble
         particleEffect = Instantiate(VFX, gameObject.transform.position, Quaternion.identity).GetComponent<ParticleSystem>();
         particleEffect.Play();
 
-        // Type 0 plays the special sound about one time in five (Range 0 to 4 returning 1); all
+        // ONYO plays the special sound about one time in five (Range 0 to 4 returning 1); all
         // others play the squirt.
-        if ((int)_vegetebyoType == 0 && UnityEngine.Random.Range(0, 5) == 1)
+        if (_vegetebyoType == EVegetebyo.ONYO && UnityEngine.Random.Range(0, 5) == 1)
             AudioManager.ActiveInstance.PlaySFX("Ohnyo", false);
         else
             AudioManager.ActiveInstance.PlaySFX("squirt", false);

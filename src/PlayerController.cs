@@ -155,7 +155,7 @@ public class PlayerController : MonoBehaviour
     IEnumerator AttackCooldown() {
 
         animator.SetBool("IsAttacking", true);
-        rb.velocity = new Vector2(0, 0);
+        rb.velocity = Vector2.zero;
         isAttacking = true;
 
         // Input unlocks at 80% of the clip, e.g. a 0.5 s clip frees movement after 0.4 s.

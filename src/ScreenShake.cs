@@ -21,7 +21,7 @@ public class ScreenShake : MonoBehaviour
         if (screenTransform == null)
         {
             // Cached once so Update does not look up the transform every frame.
-            screenTransform = GetComponent(typeof(Transform)) as Transform;
+            screenTransform = GetComponent<Transform>();
         }
     }
 

@@ -21,7 +21,7 @@ public class SpawnStrategy_OutsideOfCam : SpawnStrategy {
         // The int Range excludes its upper bound, so this yields 0 to 3. Any value that isn't one
         // of the four sides leaves pos at the camera position.
         EDirection dirSelected = (EDirection)UnityEngine.Random.Range(0, 4);
-        Vector3 pos = (new Vector3 {});
+        Vector3 pos = Vector3.zero;
 
         switch (dirSelected) {
             case EDirection.Up:

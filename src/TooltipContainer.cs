@@ -20,7 +20,6 @@ public class TooltipContainer : MonoBehaviour
     public void SetupContainer(Sprite image, int ingredientCount)
     {
         VegetableImage.sprite = image;
-        string count = ingredientCount.ToString();
-        IngredientCount.text = count;
+        IngredientCount.text = ingredientCount.ToString();
     }
 }
