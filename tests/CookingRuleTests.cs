@@ -3,7 +3,7 @@ using Player;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the cooking jobs rest on.</summary>
+/// <summary>The rules cooking rests on.</summary>
 public class CookingRuleTests
 {
     [Fact]

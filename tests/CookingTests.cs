@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The cooking scenes' jobs, played through the example's scenes as the host plays them.</summary>
+/// <summary>What the cooking scenes do, played through the example's scenes as the host plays them.</summary>
 public class CookingTests
 {
     [Fact]

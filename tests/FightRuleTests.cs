@@ -5,7 +5,7 @@ using CozyGameEvent.Core;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the fight jobs rest on.</summary>
+/// <summary>The rules fighting rests on.</summary>
 public class FightRuleTests
 {
     [Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The fight level's jobs, played through the example's Level1 as the host plays it.</summary>
+/// <summary>What the fight level does, played through the example's Level1 as the host plays it.</summary>
 public class FightTests
 {
     [Fact]
